@@ -14,6 +14,7 @@ using YieldStressLinePriority = Quarovan.MacroStability.Io.XmlInput.YieldStressL
 using StressValueType = Quarovan.MacroStability.Io.XmlInput.StressValueType;
 using MessageType = Quarovan.MacroStability.Io.XmlOutput.MessageType;
 using WaternetCreatorMessageType = Quarovan.MacroStability.Io.XmlWaternetCreatorOutput.MessageType;
+using SoilType = Quarovan.Geo.Common.Standard.SoilType;
 
 namespace Quarovan.MacroStability.XmlConversion
 {
@@ -106,15 +107,18 @@ namespace Quarovan.MacroStability.XmlConversion
                 { SearchAlgorithm.Clonalg, SearchAlgorithmType.clonalg },
                 { SearchAlgorithm.Bishop, SearchAlgorithmType.bishop },
                 { SearchAlgorithm.Fellenius, SearchAlgorithmType.fellenius },
-                { SearchAlgorithm.UpliftVan, SearchAlgorithmType.upliftVan }
+                { SearchAlgorithm.UpliftVan, SearchAlgorithmType.upliftVan },
+                { SearchAlgorithm.GeneticAlgorithm, SearchAlgorithmType.GeneticAlgorithm },
+                { SearchAlgorithm.BeeSwarm, SearchAlgorithmType.BeeSwarm },
+                { SearchAlgorithm.LevenbergMarquardt, SearchAlgorithmType.LevenbergMarquardtAlgorithm }
             };
 
             var searchAlgorithmType = convertSearchAlgorithmTypes[searchAlgorithm]; 
 
-            // Only Bishop, Clonalg and Fellenius have a variant that ends with a
-            // Levenberg-Marquardt step. For Random and UpliftVan the flag is ignored, so reading
-            // the result back with ConvertToDomainType gives finalizeWithLevenbergMarquardt =
-            // false.
+            // Only Bishop, Clonalg, Fellenius, GeneticAlgorithm and BeeSwarm have a variant that
+            // ends with a Levenberg-Marquardt step. For Random, UpliftVan and LevenbergMarquardt
+            // the flag is ignored, so reading the result back with ConvertToDomainType gives
+            // finalizeWithLevenbergMarquardt = false.
             if (finalizeWithLevenbergMarquardt)
             {
                 switch (searchAlgorithmType)
@@ -127,6 +131,12 @@ namespace Quarovan.MacroStability.XmlConversion
                         break;
                     case SearchAlgorithmType.fellenius:
                         searchAlgorithmType = SearchAlgorithmType.felleniusBruteForce;
+                        break;
+                    case SearchAlgorithmType.GeneticAlgorithm:
+                        searchAlgorithmType = SearchAlgorithmType.GeneticAlgorithmFollowedByLevenbergMarquardtAlgorithm;
+                        break;
+                    case SearchAlgorithmType.BeeSwarm:
+                        searchAlgorithmType = SearchAlgorithmType.BeeSwarmFollowedByLevenbergMarquardtAlgorithm;
                         break;
                 }
             }
@@ -150,11 +160,17 @@ namespace Quarovan.MacroStability.XmlConversion
                 { SearchAlgorithmType.bishop, SearchAlgorithm.Bishop },
                 { SearchAlgorithmType.fellenius, SearchAlgorithm.Fellenius },
                 { SearchAlgorithmType.felleniusBruteForce, SearchAlgorithm.Fellenius },
-                { SearchAlgorithmType.upliftVan, SearchAlgorithm.UpliftVan }
+                { SearchAlgorithmType.upliftVan, SearchAlgorithm.UpliftVan },
+                { SearchAlgorithmType.GeneticAlgorithm, SearchAlgorithm.GeneticAlgorithm },
+                { SearchAlgorithmType.GeneticAlgorithmFollowedByLevenbergMarquardtAlgorithm, SearchAlgorithm.GeneticAlgorithm },
+                { SearchAlgorithmType.BeeSwarm, SearchAlgorithm.BeeSwarm },
+                { SearchAlgorithmType.BeeSwarmFollowedByLevenbergMarquardtAlgorithm, SearchAlgorithm.BeeSwarm },
+                { SearchAlgorithmType.LevenbergMarquardtAlgorithm, SearchAlgorithm.LevenbergMarquardt }
             };
 
-            // The flag is taken from the input type alone. bishopBruteForce, clonalgLM and
-            // felleniusBruteForce set it to true, and every other type sets it to false. This
+            // The flag is taken from the input type alone. bishopBruteForce, clonalgLM,
+            // felleniusBruteForce and the two FollowedByLevenbergMarquardtAlgorithm types set it
+            // to true, and every other type sets it to false. This
             // reverses ConvertToInputType, so Clonalg with the flag set becomes clonalgLM and
             // reads back as Clonalg with the flag true.
             switch (searchAlgorithmType)
@@ -162,6 +178,8 @@ namespace Quarovan.MacroStability.XmlConversion
                 case SearchAlgorithmType.bishopBruteForce:
                 case SearchAlgorithmType.clonalgLM:
                 case SearchAlgorithmType.felleniusBruteForce:
+                case SearchAlgorithmType.GeneticAlgorithmFollowedByLevenbergMarquardtAlgorithm:
+                case SearchAlgorithmType.BeeSwarmFollowedByLevenbergMarquardtAlgorithm:
                     finalizeWithLevenbergMarquardt = true;
                     break;
                 default:
@@ -208,6 +226,9 @@ namespace Quarovan.MacroStability.XmlConversion
             var convertModelOptions = new Dictionary<ModelOptions, StabilityModelOption>
             {
                 { ModelOptions.Bishop, StabilityModelOption.Bishop },
+                { ModelOptions.BishopUplift, StabilityModelOption.BishopUpliftVan },
+                { ModelOptions.UpliftVan, StabilityModelOption.UpliftVan },
+                { ModelOptions.Spencer, StabilityModelOption.Spencer },
                 { ModelOptions.Fellenius, StabilityModelOption.Fellenius },
                 { ModelOptions.SpencerVanDerMeij, StabilityModelOption.SpencerDerMeij },
                 { ModelOptions.UpliftVanAtSlipLineEnds, StabilityModelOption.UpliftVanAtSlipLineEnds }
@@ -225,6 +246,9 @@ namespace Quarovan.MacroStability.XmlConversion
             var convertModelOptions = new Dictionary<StabilityModelOption, ModelOptions>
             {
                 { StabilityModelOption.Bishop, ModelOptions.Bishop },
+                { StabilityModelOption.BishopUpliftVan, ModelOptions.BishopUplift },
+                { StabilityModelOption.UpliftVan, ModelOptions.UpliftVan },
+                { StabilityModelOption.Spencer, ModelOptions.Spencer },
                 { StabilityModelOption.SpencerDerMeij, ModelOptions.SpencerVanDerMeij },
                 { StabilityModelOption.Fellenius, ModelOptions.Fellenius },
                 { StabilityModelOption.UpliftVanAtSlipLineEnds, ModelOptions.UpliftVanAtSlipLineEnds }
@@ -242,6 +266,9 @@ namespace Quarovan.MacroStability.XmlConversion
             var convertModelOptions = new Dictionary<ModelOptions, Quarovan.MacroStability.Io.XmlOutput.StabilityModelOption>
             {
                 { ModelOptions.Bishop, Quarovan.MacroStability.Io.XmlOutput.StabilityModelOption.Bishop },
+                { ModelOptions.BishopUplift, Quarovan.MacroStability.Io.XmlOutput.StabilityModelOption.BishopUpliftVan },
+                { ModelOptions.UpliftVan, Quarovan.MacroStability.Io.XmlOutput.StabilityModelOption.UpliftVan },
+                { ModelOptions.Spencer, Quarovan.MacroStability.Io.XmlOutput.StabilityModelOption.Spencer },
                 { ModelOptions.Fellenius, Quarovan.MacroStability.Io.XmlOutput.StabilityModelOption.Fellenius },
                 { ModelOptions.SpencerVanDerMeij, Quarovan.MacroStability.Io.XmlOutput.StabilityModelOption.SpencerDerMeij },
                 { ModelOptions.UpliftVanAtSlipLineEnds, Quarovan.MacroStability.Io.XmlOutput.StabilityModelOption.UpliftVanAtSlipLineEnds }
@@ -258,6 +285,9 @@ namespace Quarovan.MacroStability.XmlConversion
             var convertModelOptions = new Dictionary<Quarovan.MacroStability.Io.XmlOutput.StabilityModelOption, ModelOptions>
             {
                 { Quarovan.MacroStability.Io.XmlOutput.StabilityModelOption.Bishop, ModelOptions.Bishop },
+                { Quarovan.MacroStability.Io.XmlOutput.StabilityModelOption.BishopUpliftVan, ModelOptions.BishopUplift },
+                { Quarovan.MacroStability.Io.XmlOutput.StabilityModelOption.UpliftVan, ModelOptions.UpliftVan },
+                { Quarovan.MacroStability.Io.XmlOutput.StabilityModelOption.Spencer, ModelOptions.Spencer },
                 { Quarovan.MacroStability.Io.XmlOutput.StabilityModelOption.SpencerDerMeij, ModelOptions.SpencerVanDerMeij },
                 { Quarovan.MacroStability.Io.XmlOutput.StabilityModelOption.Fellenius, ModelOptions.Fellenius },
                 { Quarovan.MacroStability.Io.XmlOutput.StabilityModelOption.UpliftVanAtSlipLineEnds, ModelOptions.UpliftVanAtSlipLineEnds }

@@ -11,6 +11,7 @@ using Quarovan.MacroStability.Preprocessing;
 using Quarovan.SearchAlgorithms;
 using Quarovan.SoilStress.Data;
 using Serilog;
+using StressValueType = Quarovan.Geo.Common.Geometry.StressValueType;
 
 namespace Quarovan.MacroStability.XmlConversion
 {
@@ -1329,7 +1330,7 @@ namespace Quarovan.MacroStability.XmlConversion
 
             // Each input tangent-line height becomes one boundary height, in input order. A null
             // TangentLines array throws.
-            slipPlaneUpliftVan.SlipPlaneTangentLine = new SlipCircleTangentLine();
+            slipPlaneUpliftVan.SlipCircleTangentLine = new SlipCircleTangentLine();
             var tangentLineCount = upliftVanCalculationGrid.TangentLines.Length;
             for (int i = 0; i < tangentLineCount; i++)
             {

@@ -92,10 +92,10 @@ namespace Quarovan.MacroStability.XmlConversion
             switch ( kernelModel.StabilityModel.ModelOption )
             {
                 case ModelOptions.UpliftVan:
-                    slipCircleTangentLine = kernelModel.StabilityModel.SlipPlaneUpliftVan.SlipPlaneTangentLine;
+                    slipCircleTangentLine = kernelModel.StabilityModel.SlipPlaneUpliftVan.SlipCircleTangentLine;
                     break;
                 case ModelOptions.Bishop:
-                case ModelOptions.BishopBeta:
+                case ModelOptions.BishopUplift:
                     slipCircleTangentLine = kernelModel.StabilityModel.SlipCircle.SlipCircleTangentLine;
                     break;
                 default:
@@ -1084,7 +1084,7 @@ namespace Quarovan.MacroStability.XmlConversion
             switch (stabilityModel.ModelOption)
             {
                 case ModelOptions.Bishop:
-                case ModelOptions.BishopBeta:
+                case ModelOptions.BishopUplift:
                     stabilityInputType.BishopCalculationCircle = new BishopCalculationCircle();
                     TransferBishopCalculationCircle(stabilityModel.SlipCircle,
                         stabilityInputType.BishopCalculationCircle);

@@ -1,0 +1,7 @@
+namespace Quarovan.Geo.Common.Geometry
+{
+    public class HeadLine : GeometryPointString
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace Quarovan.Geo.Common.Geometry
+{
+    public enum ShearStrengthModel
+    {
+        CPhi,
+        CSuOffset,
+        SuCohesiveLevee,
+        SHANSEP
+    }
+}

@@ -1,0 +1,7 @@
+namespace Quarovan.Geo.Common.Geometry
+{
+    public class WaternetLine : GeometryPointString
+    {
+        public GeometryPointString HeadLine { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Quarovan.Geo.Common.Geometry
+{
+    public enum WaterpressureInterpolationModel
+    {
+        Linear,
+        Hyperbolic,
+        Automatic
+    }
+}

@@ -1,0 +1,9 @@
+namespace Quarovan.Geo.Common.Standard
+{
+    public interface IValidationResult
+    {
+        string Text { get; }
+
+        ValidationResultType MessageType { get; }
+    }
+}

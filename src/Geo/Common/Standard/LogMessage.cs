@@ -1,0 +1,9 @@
+namespace Quarovan.Geo.Common.Standard
+{
+    public class LogMessage
+    {
+        public string Message { get; set; }
+
+        public LogMessageType MessageType { get; set; }
+    }
+}

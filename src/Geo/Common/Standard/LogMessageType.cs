@@ -1,0 +1,11 @@
+namespace Quarovan.Geo.Common.Standard
+{
+    public enum LogMessageType
+    {
+        Error,
+        Warning,
+        Message,
+        Fatal,
+        Unknown
+    }
+}

@@ -1,0 +1,14 @@
+namespace Quarovan.Geo.Common.Standard
+{
+    public enum SoilType
+    {
+        Clay,
+        Peat,
+        Silt,
+        FillSand,
+        Fill,
+        UserDefined,
+        HeadSpecifiedZone,
+        ExcavatedToeBerm
+    }
+}

@@ -1,0 +1,10 @@
+namespace Quarovan.Geo.Common.Standard
+{
+    public enum ValidationResultType
+    {
+        None,
+        Undefined,
+        Warning,
+        Critical
+    }
+}

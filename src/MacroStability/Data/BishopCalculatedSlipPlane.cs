@@ -1,0 +1,13 @@
+using Quarovan.Geo.Common.Geometry;
+
+namespace Quarovan.MacroStability.Data
+{
+    public class BishopCalculatedSlipPlane
+    {
+        public Point2D Center { get; set; }
+
+        public double Radius { get; set; }
+
+        public double SafetyFactor { get; set; }
+    }
+}

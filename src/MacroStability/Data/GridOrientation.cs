@@ -1,0 +1,8 @@
+namespace Quarovan.MacroStability.Data
+{
+    public enum GridOrientation
+    {
+        Vertical,
+        Horizontal
+    }
+}

@@ -1,0 +1,7 @@
+namespace Quarovan.MacroStability.Data
+{
+    public interface ICalculatedSlipPlane
+    {
+
+    }
+}

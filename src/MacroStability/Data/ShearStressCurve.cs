@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Quarovan.MacroStability.Data
+{
+    public class ShearStressCurve
+    {
+        public List<ShearStress> ShearStresses { get; } = new List<ShearStress>();
+    }
+}

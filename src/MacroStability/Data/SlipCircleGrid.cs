@@ -1,0 +1,17 @@
+namespace Quarovan.MacroStability.Data
+{
+    public class SlipCircleGrid
+    {
+        public double GridXLeft { get; set; }
+
+        public double GridXRight { get; set; }
+
+        public double GridZTop { get; set; }
+
+        public double GridZBottom { get; set; }
+
+        public int GridXNumber { get; set; }
+
+        public int GridZNumber { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Quarovan.MacroStability.Data
+{
+    public class TangentLine
+    {
+        public double Height { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Quarovan.MacroStability.Data
+{
+    public enum WaterDefinitionOptions
+    {
+        UseWaternet,
+        UsePiezometricLevels,
+        UseCanals
+    }
+}

@@ -1,0 +1,8 @@
+namespace Quarovan.MacroStability.Preprocessing
+{
+    public enum SlipPlanePosition
+    {
+        BelowSurfaceLine,
+        UserDefined
+    }
+}

@@ -1,0 +1,8 @@
+namespace Quarovan.SearchAlgorithms
+{
+    public enum InitializePopulationMethod
+    {
+        Random,
+        Balanced
+    }
+}

@@ -1,0 +1,14 @@
+namespace Quarovan.SearchAlgorithms
+{
+    public enum SearchAlgorithm
+    {
+        Bishop,
+        Random,
+        Clonalg,
+        Fellenius,
+        UpliftVan,
+        GeneticAlgorithm,
+        BeeSwarm,
+        LevenbergMarquardt
+    }
+}

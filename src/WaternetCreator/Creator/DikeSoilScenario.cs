@@ -1,0 +1,10 @@
+namespace Quarovan.WaternetCreator.Creator
+{
+    public enum DikeSoilScenario
+    {
+        StabilityInward,
+        SurvivalLowViscosityFluidPlLines,
+        Piping,
+        Stability
+    }
+}
