@@ -2,7 +2,7 @@ using Quarovan.Geo.Common.Geometry;
 
 namespace Quarovan.MacroStability.Data
 {
-    public class BishopCalculatedSlipPlane
+    public class BishopCalculatedSlipPlane : ICalculatedSlipPlane
     {
         public Point2D Center { get; set; }
 

@@ -3,7 +3,7 @@ using Quarovan.Geo.Common.Geometry;
 
 namespace Quarovan.MacroStability.Data
 {
-    public class SpencerCalculatedSlipPlane
+    public class SpencerCalculatedSlipPlane : ICalculatedSlipPlane
     {
         public List<Point2D> SlipPlane { get; } = new List<Point2D>();
 

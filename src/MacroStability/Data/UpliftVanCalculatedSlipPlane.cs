@@ -2,7 +2,7 @@ using Quarovan.Geo.Common.Geometry;
 
 namespace Quarovan.MacroStability.Data
 {
-    public class UpliftVanCalculatedSlipPlane
+    public class UpliftVanCalculatedSlipPlane : ICalculatedSlipPlane
     {
         public Point2D LeftCenter { get; set; }
 
