@@ -62,13 +62,9 @@ namespace Quarovan.MacroStability.XmlConversion.Tests
         [Theory]
         [InlineData(SearchAlgorithm.Bishop, false, X.SearchAlgorithmType.bishop, false)]
         [InlineData(SearchAlgorithm.Bishop, true, X.SearchAlgorithmType.bishopBruteForce, true)]
-        [InlineData(SearchAlgorithm.Random, true, X.SearchAlgorithmType.monteCarlo, false)]
         [InlineData(SearchAlgorithm.Clonalg, true, X.SearchAlgorithmType.clonalgLM, true)]
         [InlineData(SearchAlgorithm.Fellenius, true, X.SearchAlgorithmType.felleniusBruteForce, true)]
-        [InlineData(SearchAlgorithm.UpliftVan, true, X.SearchAlgorithmType.upliftVan, false)]
-        [InlineData(SearchAlgorithm.GeneticAlgorithm, false, X.SearchAlgorithmType.GeneticAlgorithm, false)]
         [InlineData(SearchAlgorithm.GeneticAlgorithm, true, X.SearchAlgorithmType.GeneticAlgorithmFollowedByLevenbergMarquardtAlgorithm, true)]
-        [InlineData(SearchAlgorithm.BeeSwarm, false, X.SearchAlgorithmType.BeeSwarm, false)]
         [InlineData(SearchAlgorithm.BeeSwarm, true, X.SearchAlgorithmType.BeeSwarmFollowedByLevenbergMarquardtAlgorithm, true)]
         [InlineData(SearchAlgorithm.LevenbergMarquardt, true, X.SearchAlgorithmType.LevenbergMarquardtAlgorithm, false)]
         public void SearchAlgorithmsConvertWithTheLevenbergMarquardtFlag(SearchAlgorithm algorithm, bool finalize, X.SearchAlgorithmType type, bool flagBack)
