@@ -22,6 +22,7 @@ namespace Quarovan.MacroStability.XmlConversion
     {
         private const double consolidationAccuracy = 0.001;
         private const int maxConsolidationPercentage = 100;
+        private static Serilog.Core.Logger fileLogger;
 
         /// <summary>
         /// Method for creating a KernelModel from the xml input.
@@ -32,8 +33,9 @@ namespace Quarovan.MacroStability.XmlConversion
             // The global Serilog logger is replaced on every call, so any logger configured by the
             // host before this call is overwritten. The path is relative to the current working
             // directory. A new file starts each day, and up to 10000 daily files are kept before
-            // the oldest is deleted.
-            Log.Logger = new LoggerConfiguration()
+            // the oldest is deleted. The file logger of the previous call is closed first.
+            fileLogger?.Dispose();
+            Log.Logger = fileLogger = new LoggerConfiguration()
                          .Enrich.WithThreadId()
                          .WriteTo.File("logs\\mac-log.txt", outputTemplate: "{Timestamp:yyyy-MM-dd HH:mm:ss.fff zzz} [ThreadId: {ThreadId}] [{Level:u3}] {Message:lj}{NewLine}{Exception}",
                                        rollingInterval: RollingInterval.Day, retainedFileCountLimit: 10000)
