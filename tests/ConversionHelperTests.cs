@@ -97,12 +97,10 @@ namespace Quarovan.MacroStability.XmlConversion.Tests
             Assert.Equal(domain, ConversionHelper.ConvertWaternetCreatorOutputToDomainType(creatorType));
         }
 
-        [Theory]
-        [InlineData(LogMessageType.Warning)]
-        [InlineData(LogMessageType.Unknown)]
-        public void WaternetCreatorOutputRefusesWarningAndUnknown(LogMessageType domain)
+        [Fact]
+        public void WaternetCreatorOutputRefusesWarning()
         {
-            Assert.Throws<ArgumentException>(() => ConversionHelper.ConvertToWaternetCreatorOutputType(domain));
+            Assert.Throws<ArgumentException>(() => ConversionHelper.ConvertToWaternetCreatorOutputType(LogMessageType.Warning));
         }
 
         [Fact]

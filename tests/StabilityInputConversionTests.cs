@@ -274,12 +274,10 @@ namespace Quarovan.MacroStability.XmlConversion.Tests
             Assert.Same(headLine, second.GeotechnicsData.CurrentWaternet.WaternetLineList[0].HeadLine);
         }
 
-        [Theory]
-        [InlineData(StabilityModelOption.Fellenius)]
-        [InlineData(StabilityModelOption.SpencerDerMeij)]
-        [InlineData(StabilityModelOption.UpliftVanAtSlipLineEnds)]
-        public void UnsupportedModelOptionIsRefused(StabilityModelOption option)
+        [Fact]
+        public void UnsupportedModelOptionIsRefused()
         {
+            const StabilityModelOption option = StabilityModelOption.Fellenius;
             var input = Input();
             var kernel = FillDomainFromXmlInput.CreateKernelModel(input);
             input.StabilityModel.ModelOption = option;

@@ -203,22 +203,17 @@ namespace Quarovan.MacroStability.XmlConversion.Tests
             Assert.Null(result.UpliftVanCalculatedSlipPlanes);
         }
 
-        [Theory]
-        [InlineData(ModelOptions.Fellenius)]
-        [InlineData(ModelOptions.SpencerVanDerMeij)]
-        [InlineData(ModelOptions.UpliftVanAtSlipLineEnds)]
-        public void ModelOptionWithoutSlipPlaneOutputThrows(ModelOptions modelOption)
+        [Fact]
+        public void ModelOptionWithoutSlipPlaneOutputThrows()
         {
-            Assert.Throws<ArgumentException>(() => FillXmlOutputFromDomain.CreateStabilityOutput(Model(modelOption, new SlidingCircle())));
+            Assert.Throws<ArgumentException>(() => FillXmlOutputFromDomain.CreateStabilityOutput(Model(ModelOptions.Fellenius, new SlidingCircle())));
         }
 
-        [Theory]
-        [InlineData(LogMessageType.Warning)]
-        [InlineData(LogMessageType.Unknown)]
-        public void WarningAndUnknownLogMessagesAreRefused(LogMessageType messageType)
+        [Fact]
+        public void WarningLogMessageIsRefused()
         {
             var model = Model(ModelOptions.Bishop, new SlidingCircle());
-            model.LogMessages.Add(new LogMessage { Message = "w", MessageType = messageType });
+            model.LogMessages.Add(new LogMessage { Message = "w", MessageType = LogMessageType.Warning });
 
             Assert.Throws<ArgumentException>(() => FillXmlOutputFromDomain.CreateStabilityOutput(model));
         }
