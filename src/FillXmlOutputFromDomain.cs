@@ -85,16 +85,16 @@ namespace Quarovan.MacroStability.XmlConversion
         /// An empty list leaves both unset, and a single entry writes only the lower plane. Any
         /// entries after the second are not written.
         /// </summary>
-        private static void TransferSpencerSlipPlanes(IList<SpencerSlipPlane> spencerSlipPlanes, SpencerSlipPlanesType inputSpencerSlipPlanes)
+        private static void TransferSpencerSlipPlanes(IList<SpencerSlipPlane> spencerSlipPlanes, SpencerSlipPlanesType outputSpencerSlipPlanes)
         {
             if (spencerSlipPlanes.Count > 0)
             {
                 // The array is sized from Count while points are read from CalcPoints, so Count is
                 // taken as the number of CalcPoints.
-                inputSpencerSlipPlanes.LowerSlipPlane = new Point2DType[spencerSlipPlanes[0].Count];
+                outputSpencerSlipPlanes.LowerSlipPlane = new Point2DType[spencerSlipPlanes[0].Count];
                 for (var i = 0; i < spencerSlipPlanes[0].Count; i++)
                 {
-                    inputSpencerSlipPlanes.LowerSlipPlane[i] = new Point2DType
+                    outputSpencerSlipPlanes.LowerSlipPlane[i] = new Point2DType
                     {
                         X = spencerSlipPlanes[0].CalcPoints[i].X,
                         Z = spencerSlipPlanes[0].CalcPoints[i].Z,
@@ -102,10 +102,10 @@ namespace Quarovan.MacroStability.XmlConversion
                 }
                 if (spencerSlipPlanes.Count > 1)
                 {
-                    inputSpencerSlipPlanes.UpperSlipPlane = new Point2DType[spencerSlipPlanes[1].Count];
+                    outputSpencerSlipPlanes.UpperSlipPlane = new Point2DType[spencerSlipPlanes[1].Count];
                     for (var i = 0; i < spencerSlipPlanes[1].Count; i++)
                     {
-                        inputSpencerSlipPlanes.UpperSlipPlane[i] = new Point2DType
+                        outputSpencerSlipPlanes.UpperSlipPlane[i] = new Point2DType
                         {
                             X = spencerSlipPlanes[1].CalcPoints[i].X,
                             Z = spencerSlipPlanes[1].CalcPoints[i].Z,
@@ -191,7 +191,7 @@ namespace Quarovan.MacroStability.XmlConversion
             // a waternet line gets one key and is written only once.
             var keyDictionary = new Dictionary<object, int>();
 
-            var inputWaternet = new WaternetType
+            var outputWaternet = new WaternetType
             {
                 Name = waternet.Name,
                 UnitWeightWaterSpecified = true,
@@ -202,30 +202,30 @@ namespace Quarovan.MacroStability.XmlConversion
             // output.
             if (waternet.PhreaticLine != null && waternet.PhreaticLine.Count > 0)
             {
-                inputWaternet.PhreaticLine = new HeadLineType()
+                outputWaternet.PhreaticLine = new HeadLineType()
                 {
                     WaternetLine = new WaternetLineType(),
                 };
-                CopyGeometryPointStringToWaternetLine(waternet.PhreaticLine, inputWaternet.PhreaticLine.WaternetLine);
+                CopyGeometryPointStringToWaternetLine(waternet.PhreaticLine, outputWaternet.PhreaticLine.WaternetLine);
                 // The phreatic line gets its key first, so it can share the key numbering with
                 // head lines. If the same object also appears as a head line, the dictionary
                 // lookup finds that key.
                 XmlConversionHelper.AddKey(keyDictionary, waternet.PhreaticLine);
-                inputWaternet.PhreaticLine.Key = keyDictionary[waternet.PhreaticLine];
+                outputWaternet.PhreaticLine.Key = keyDictionary[waternet.PhreaticLine];
             }
 
             // HeadLines starts as an empty array, never null. The resize step further down reads
             // its Length even when HeadLineList is null or empty.
-            inputWaternet.HeadLines = new HeadLineType[0];
+            outputWaternet.HeadLines = new HeadLineType[0];
             if (waternet.HeadLineList != null && waternet.HeadLineList.Count > 0)
             {
-                inputWaternet.HeadLines = new HeadLineType[waternet.HeadLineList.Count];
+                outputWaternet.HeadLines = new HeadLineType[waternet.HeadLineList.Count];
                 for (var i = 0; i < waternet.HeadLineList.Count; i++)
                 {
                     var headLine = waternet.HeadLineList[i];
-                    var inputHeadLine = new HeadLineType();
-                    TransferHeadLine(keyDictionary, headLine, inputHeadLine);
-                    inputWaternet.HeadLines[i] = inputHeadLine;
+                    var outputHeadLine = new HeadLineType();
+                    TransferHeadLine(keyDictionary, headLine, outputHeadLine);
+                    outputWaternet.HeadLines[i] = outputHeadLine;
                 }
             }
 
@@ -233,16 +233,16 @@ namespace Quarovan.MacroStability.XmlConversion
             // still written as an array, possibly empty.
             if (waternet.WaternetLineList != null && waternet.WaternetLineList.Count > 0)
             {
-                inputWaternet.WaternetLines = new WaternetTypeWaternetLine[waternet.WaternetLineList.Count];
+                outputWaternet.WaternetLines = new WaternetTypeWaternetLine[waternet.WaternetLineList.Count];
                 for (var i = 0; i < waternet.WaternetLineList.Count; i++)
                 {
                     var waternetLine = waternet.WaternetLineList[i];
-                    inputWaternet.WaternetLines[i] = new WaternetTypeWaternetLine();
-                    CopyGeometryPointStringToWaternetLine(waternetLine, inputWaternet.WaternetLines[i]);
+                    outputWaternet.WaternetLines[i] = new WaternetTypeWaternetLine();
+                    CopyGeometryPointStringToWaternetLine(waternetLine, outputWaternet.WaternetLines[i]);
 
                     if (waternetLine.HeadLine != null)
                     {
-                        inputWaternet.WaternetLines[i].AssociatedHeadLineSpecified = true;
+                        outputWaternet.WaternetLines[i].AssociatedHeadLineSpecified = true;
 
                         var headLine = waternetLine.HeadLine;
                         // A waternet line may point to a head line that is not in HeadLineList.
@@ -250,48 +250,48 @@ namespace Quarovan.MacroStability.XmlConversion
                         // later lines that point to the same object reuse its key.
                         if (!keyDictionary.ContainsKey(headLine))
                         {
-                            var inputHeadLine = new HeadLineType();
-                            TransferHeadLine(keyDictionary, headLine, inputHeadLine);
+                            var outputHeadLine = new HeadLineType();
+                            TransferHeadLine(keyDictionary, headLine, outputHeadLine);
 
                             // The array grows by one for each such head line. Example: with 3 head
                             // lines from HeadLineList, the first extra one is stored at index 3
                             // and the array length becomes 4.
-                            int i2 = inputWaternet.HeadLines.Length + 1;
-                            HeadLineType[] tmp2 = inputWaternet.HeadLines;
-                            Array.Resize<HeadLineType>(ref tmp2, i2);
-                            tmp2[i2 - 1] = inputHeadLine;
-                            inputWaternet.HeadLines = tmp2;
+                            int size = outputWaternet.HeadLines.Length + 1;
+                            var headLines = outputWaternet.HeadLines;
+                            Array.Resize(ref headLines, size);
+                            headLines[size - 1] = outputHeadLine;
+                            outputWaternet.HeadLines = headLines;
                         }
 
                         // This is only valid after the key has been added, either in the loop over
                         // HeadLineList or in the branch just above.
-                        inputWaternet.WaternetLines[i].AssociatedHeadLine = keyDictionary[headLine];
+                        outputWaternet.WaternetLines[i].AssociatedHeadLine = keyDictionary[headLine];
                     }
                 }
             }
-            preProcessingOutput.Waternet = inputWaternet;
+            preProcessingOutput.Waternet = outputWaternet;
         }
 
         private static void TransferHeadLine(Dictionary<object, int> keyDictionary,
-            GeometryPointString domainHeadLine, HeadLineType inputHeadLine)
+            GeometryPointString domainHeadLine, HeadLineType outputHeadLine)
         {
             // The key is registered before the line is copied, and the caller relies on it being
             // present afterwards, for example when it reads keyDictionary[headLine].
             XmlConversionHelper.AddKey(keyDictionary, domainHeadLine);
-            inputHeadLine.WaternetLine = new WaternetLineType();
-            CopyGeometryPointStringToWaternetLine(domainHeadLine, inputHeadLine.WaternetLine);
-            inputHeadLine.Key = keyDictionary[domainHeadLine];
+            outputHeadLine.WaternetLine = new WaternetLineType();
+            CopyGeometryPointStringToWaternetLine(domainHeadLine, outputHeadLine.WaternetLine);
+            outputHeadLine.Key = keyDictionary[domainHeadLine];
         }
 
         private static void CopyGeometryPointStringToWaternetLine(
-            GeometryPointString geometryPointString, WaternetLineType inputWaternetLine)
+            GeometryPointString geometryPointString, WaternetLineType outputWaternetLine)
         {
-            inputWaternetLine.Name = geometryPointString.Name;
+            outputWaternetLine.Name = geometryPointString.Name;
 
-            inputWaternetLine.Points = new Point2DType[geometryPointString.Count];
+            outputWaternetLine.Points = new Point2DType[geometryPointString.Count];
             for (var i = 0; i < geometryPointString.Count; i++)
             {
-                inputWaternetLine.Points[i] = new Point2DType
+                outputWaternetLine.Points[i] = new Point2DType
                 {
                     X = geometryPointString.Points[i].X,
                     Z = geometryPointString.Points[i].Z
@@ -470,9 +470,8 @@ namespace Quarovan.MacroStability.XmlConversion
             StabilityOutputType stabilityOutput)
         {
             // For a single circle, CircleCenterY is written as the Z of the center.
-            if (domainSlidingCurve is SlidingCircle)
+            if (domainSlidingCurve is SlidingCircle slidingCircle)
             {
-                var slidingCircle = (SlidingCircle) domainSlidingCurve;
                 stabilityOutput.MinimumSafetyCurve = new SlidingCircleMinimumSafetyCurveType
                 {
                     Center = new Point2DType { X = slidingCircle.CircleCenterX, Z = slidingCircle.CircleCenterY },
@@ -522,9 +521,8 @@ namespace Quarovan.MacroStability.XmlConversion
 
                 }
             }
-            else if (domainSlidingCurve is SlidingDualCircle)
+            else if (domainSlidingCurve is SlidingDualCircle slidingDualCircle)
             {
-                var slidingDualCircle = (SlidingDualCircle) domainSlidingCurve;
                 stabilityOutput.MinimumSafetyCurve = new DualSlidingCircleMinimumSafetyCurveType
                 {
                     ActiveCircleCenter = new Point2DType
@@ -584,9 +582,8 @@ namespace Quarovan.MacroStability.XmlConversion
 
                 }
             }
-            else if (domainSlidingCurve is SlidingPlane)
+            else if (domainSlidingCurve is SlidingPlane slidingPlane)
             {
-                var slidingPlane = (SlidingPlane)domainSlidingCurve;
                 stabilityOutput.MinimumSafetyCurve = new SlidingPlaneMinimumSafetyCurveType
                 {
                     SpencerSlipPlane = new Point2DType[slidingPlane.SpencerSlipPlane.Count]
