@@ -9,18 +9,18 @@ namespace Quarovan.MacroStability.XmlConversion
         {
             // The result has exactly one entry per message, in the same order; Messages must not
             // be null.
-            var returnListOfValidationResults = new IValidationResult[validationOutput.Messages.Length];
+            var validationResults = new IValidationResult[validationOutput.Messages.Length];
             
             for (var i = 0; i < validationOutput.Messages.Length; i++)
             {
-                returnListOfValidationResults[i] = new ValidationResult
+                validationResults[i] = new ValidationResult
                 {
                     Text = validationOutput.Messages[i].Message,
                     MessageType = ConversionValidationHelper.ConvertToDomainType(validationOutput.Messages[i].MessageType),
                 };
             }
 
-            return returnListOfValidationResults;
+            return validationResults;
         }
     }
 }

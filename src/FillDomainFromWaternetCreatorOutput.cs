@@ -64,8 +64,7 @@ namespace Quarovan.MacroStability.XmlConversion
 
                     // The phreatic line is registered first, so a head line with the same key
                     // reuses it instead of becoming a separate copy.
-                    int key = inputWaternet.PhreaticLine.Key;
-                    keyDictionary[key] = waternet.PhreaticLine;
+                    keyDictionary[inputWaternet.PhreaticLine.Key] = waternet.PhreaticLine;
                 }
 
                 if (inputWaternet.HeadLines != null)

@@ -637,8 +637,7 @@ namespace Quarovan.MacroStability.XmlConversion
                     // The phreatic line is registered under its key, so waternet lines can name it
                     // as their associated head line.
                     CopyWaternetLineToGeometryPointString(inputWaternet.PhreaticLine.WaternetLine, waternet.PhreaticLine);
-                    int key = inputWaternet.PhreaticLine.Key;
-                    keyDictionary[key] = waternet.PhreaticLine;
+                    keyDictionary[inputWaternet.PhreaticLine.Key] = waternet.PhreaticLine;
                 }
 
                 if (inputWaternet.HeadLines != null)
@@ -646,18 +645,18 @@ namespace Quarovan.MacroStability.XmlConversion
                     var headLinesCount = inputWaternet.HeadLines.Length;
                     for (int i = 0; i < headLinesCount; i++)
                     {
-                        var domainHeadLine = inputWaternet.HeadLines[i];
-                        int key = domainHeadLine.Key;
+                        var inputHeadLine = inputWaternet.HeadLines[i];
+                        int key = inputHeadLine.Key;
 
                         // A head line whose key is already known is reused, not rebuilt. Stages
                         // that list the same key therefore share one HeadLine instance.
                         if (!keyDictionary.ContainsKey(key))
                         {
-                            var headline = new HeadLine();
-                            CopyWaternetLineToGeometryPointString(domainHeadLine.WaternetLine, headline);
+                            var headLine = new HeadLine();
+                            CopyWaternetLineToGeometryPointString(inputHeadLine.WaternetLine, headLine);
 
-                            keyDictionary[key] = headline;
-                            waternet.HeadLineList.Add(headline);
+                            keyDictionary[key] = headLine;
+                            waternet.HeadLineList.Add(headLine);
                         }
                         else
                         {
@@ -671,20 +670,20 @@ namespace Quarovan.MacroStability.XmlConversion
                     var waternetLineCount = inputWaternet.WaternetLines.Length;
                     for (int i = 0; i < waternetLineCount; i++)
                     {
-                        var domainWaternetLine = inputWaternet.WaternetLines[i];
+                        var inputWaternetLine = inputWaternet.WaternetLines[i];
 
-                        var stabilityWaternetLine = new WaternetLine();
-                        CopyWaternetLineToGeometryPointString(domainWaternetLine, stabilityWaternetLine);
-                        if (domainWaternetLine.AssociatedHeadLineSpecified)
+                        var waternetLine = new WaternetLine();
+                        CopyWaternetLineToGeometryPointString(inputWaternetLine, waternetLine);
+                        if (inputWaternetLine.AssociatedHeadLineSpecified)
                         {
                             // The cast is to GeometryPointString, so the associated key may refer
                             // either to the phreatic line or to a head line. Only keys registered
                             // by this point resolve, and a missing key throws
                             // KeyNotFoundException.
-                            stabilityWaternetLine.HeadLine = (GeometryPointString) keyDictionary[domainWaternetLine.AssociatedHeadLine];
+                            waternetLine.HeadLine = (GeometryPointString) keyDictionary[inputWaternetLine.AssociatedHeadLine];
                         }
 
-                        waternet.WaternetLineList.Add(stabilityWaternetLine);
+                        waternet.WaternetLineList.Add(waternetLine);
                     }
                 }
             }
@@ -938,16 +937,16 @@ namespace Quarovan.MacroStability.XmlConversion
                 var lineLoadCount = inputConstructionStage.LineLoads.Length;
                 for (int i = 0; i < lineLoadCount; i++)
                 {
-                    var inputlineLoad = inputConstructionStage.LineLoads[i];
+                    var inputLineLoad = inputConstructionStage.LineLoads[i];
 
                     var lineLoad = new LineLoad
                     {
-                        Name = inputlineLoad.Name,
-                        XCentre = inputlineLoad.XCentre,
-                        ZCentre = inputlineLoad.YCentre,
-                        Force = inputlineLoad.Force,
-                        DirectionAngle = inputlineLoad.DirectionAngle,
-                        DistributionAngle = inputlineLoad.DistributionAngle
+                        Name = inputLineLoad.Name,
+                        XCentre = inputLineLoad.XCentre,
+                        ZCentre = inputLineLoad.YCentre,
+                        Force = inputLineLoad.Force,
+                        DirectionAngle = inputLineLoad.DirectionAngle,
+                        DistributionAngle = inputLineLoad.DistributionAngle
                     };
                     constructionStage.LineLoads.Add(lineLoad);
                 }
@@ -1047,8 +1046,8 @@ namespace Quarovan.MacroStability.XmlConversion
                 constructionStage.Geotextiles.Clear();
                 // A null array keeps existing geotextiles. Otherwise the list is replaced, and
                 // each begin and end point becomes a new Point2D.
-                var GeotextileCount = inputConstructionStage.Geotextiles.Length;
-                for (int i = 0; i < GeotextileCount; i++)
+                var geotextileCount = inputConstructionStage.Geotextiles.Length;
+                for (int i = 0; i < geotextileCount; i++)
                 {
                     var inputGeotextile = inputConstructionStage.Geotextiles[i];
 
@@ -1384,8 +1383,7 @@ namespace Quarovan.MacroStability.XmlConversion
         {
             // The converter also reports whether the search should be finished with
             // Levenberg-Marquardt. That is stored alongside the main algorithm.
-            SearchAlgorithm searchAlgorithm = ConversionHelper.ConvertToDomainType(fullInputModel.StabilityModel.SearchAlgorithm, out bool finalizeWithLevenbergMarquardt);
-            stabilityModel.SearchAlgorithm = searchAlgorithm;
+            stabilityModel.SearchAlgorithm = ConversionHelper.ConvertToDomainType(fullInputModel.StabilityModel.SearchAlgorithm, out bool finalizeWithLevenbergMarquardt);
             stabilityModel.FinalizeWithLevenbergMarquardt = finalizeWithLevenbergMarquardt;
 
             // Only the three listed algorithms get an options object. Other algorithms leave all
@@ -1541,8 +1539,8 @@ namespace Quarovan.MacroStability.XmlConversion
             soil.SuTableCurve.SuTablePoints.Clear();
             if (inputSoil.SuTable != null)
             {
-                int numberOfSigmaTauPoints = inputSoil.SuTable.Length;
-                for (int pointIndex = 0; pointIndex < numberOfSigmaTauPoints; pointIndex++)
+                int numberOfSuTablePoints = inputSoil.SuTable.Length;
+                for (int pointIndex = 0; pointIndex < numberOfSuTablePoints; pointIndex++)
                 {
                     var inputPoint = inputSoil.SuTable[pointIndex];
                     soil.SuTableCurve.SuTablePoints.Add(new SuTablePoint
