@@ -610,9 +610,7 @@ namespace Quarovan.MacroStability.XmlConversion
                 { CalculationResult.InvalidInputData, Result.InvalidInputData }
             };
 
-            var outputResult = convertResults[calculationResult];
-
-            return outputResult;
+            return convertResults[calculationResult];
         }
 
         /// <summary>
@@ -633,8 +631,7 @@ namespace Quarovan.MacroStability.XmlConversion
                 { Result.WaternetCreationFailed, CalculationResult.WaternetCreationFailed },
                 { Result.InvalidInputData, CalculationResult.InvalidInputData }
             };
-            var domainResult = convertResults[result];
-            return domainResult;
+            return convertResults[result];
         }
 
         /// <summary>

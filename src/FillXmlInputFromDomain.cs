@@ -300,7 +300,7 @@ namespace Quarovan.MacroStability.XmlConversion
         {
             TransferSoilProfile(domainConstructionStage, constructionStage,keyDictionary);
 
-            TransferEarthQuake(domainConstructionStage, constructionStage,keyDictionary);
+            TransferEarthquake(domainConstructionStage, constructionStage,keyDictionary);
 
             TransferLineLoads(domainConstructionStage, constructionStage);
 
@@ -416,16 +416,16 @@ namespace Quarovan.MacroStability.XmlConversion
             }
 
             var fixedStressList = new List<FixedSoilStressType>();
-            foreach (var domainBoundaryPlugin in domainConstructionStage.SoilStresses)
+            foreach (var soilStress in domainConstructionStage.SoilStresses)
             {
                 // Only entries whose TopBottom is false are written, as a soil key with its center
                 // POP. The soil must already have a key from the soil transfer.
-                if (!domainBoundaryPlugin.TopBottom)
+                if (!soilStress.TopBottom)
                 {
                     fixedStressList.Add(new FixedSoilStressType
                     {
-                        Soil = keyDictionary[domainBoundaryPlugin.Soil],
-                        POP = domainBoundaryPlugin.CenterStressValue.POP
+                        Soil = keyDictionary[soilStress.Soil],
+                        POP = soilStress.CenterStressValue.POP
                     });
                 }
             }
@@ -562,10 +562,10 @@ namespace Quarovan.MacroStability.XmlConversion
                     for (int i = 0; i < waternet.HeadLineList.Count; i++)
                     {
                         HeadLine headLine = waternet.HeadLineList[i];
-                        var headlineType = new HeadLineType();
-                        TransferHeadLine(keyDictionary, headLine, headlineType);
+                        var headLineType = new HeadLineType();
+                        TransferHeadLine(keyDictionary, headLine, headLineType);
 
-                        inputWaternet.HeadLines[i] = headlineType;
+                        inputWaternet.HeadLines[i] = headLineType;
                     }
                 }
                 // Waternet lines are written after the phreatic and head lines, so most of the
@@ -594,15 +594,15 @@ namespace Quarovan.MacroStability.XmlConversion
                             // stage, is not appended again; only its key is referenced.
                             if (!keyDictionary.ContainsKey(geometryHeadLine))
                             {
-                                var headlineType = new HeadLineType();
-                                TransferHeadLine(keyDictionary, geometryHeadLine, headlineType);
+                                var headLineType = new HeadLineType();
+                                TransferHeadLine(keyDictionary, geometryHeadLine, headLineType);
 
                                 int size = inputWaternet.HeadLines.Length + 1;
                                 var headLines = inputWaternet.HeadLines;
                                 // Array.Resize creates a new array, so the result is assigned back
                                 // to the property.
                                 Array.Resize(ref headLines, size);
-                                headLines[size - 1] = headlineType;
+                                headLines[size - 1] = headLineType;
                                 inputWaternet.HeadLines = headLines;
                             }
                             inputWaternet.WaternetLines[i].AssociatedHeadLine = keyDictionary[geometryHeadLine];
@@ -1000,7 +1000,7 @@ namespace Quarovan.MacroStability.XmlConversion
                 constructionStage.TreesOnSlope = new TreeOnSlopeType[domainConstructionStage.TreeOnSlopes.Count];
                 for (int j = 0; j < domainConstructionStage.TreeOnSlopes.Count; j++)
                 {
-                    var treesOnSlope = new TreeOnSlopeType
+                    var treeOnSlope = new TreeOnSlopeType
                                        {
                                            Name = domainConstructionStage.TreeOnSlopes[j].Name,
                                            X = domainConstructionStage.TreeOnSlopes[j].X,
@@ -1009,7 +1009,7 @@ namespace Quarovan.MacroStability.XmlConversion
                                            WindForce = domainConstructionStage.TreeOnSlopes[j].WindForce,
                                            AngleOfDistribution = domainConstructionStage.TreeOnSlopes[j].AngleOfDistribution
                                        };
-                    constructionStage.TreesOnSlope[j] = treesOnSlope;
+                    constructionStage.TreesOnSlope[j] = treeOnSlope;
                 }
             }
         }
@@ -1064,7 +1064,7 @@ namespace Quarovan.MacroStability.XmlConversion
         /// <summary>
         /// The earthquake is keyed, so other input can refer to it by number.
         /// </summary>
-        private static void TransferEarthQuake(ConstructionStage domainConstructionStage, ConstructionStageInputType constructionStage, Dictionary<object, int> keyDictionary)
+        private static void TransferEarthquake(ConstructionStage domainConstructionStage, ConstructionStageInputType constructionStage, Dictionary<object, int> keyDictionary)
         {
             if (domainConstructionStage.Earthquake != null)
             {
@@ -1182,9 +1182,9 @@ namespace Quarovan.MacroStability.XmlConversion
             // Only the boundary heights are written as tangent lines, in enumeration order.
             upliftVanCalculationGrid.TangentLines = new double[slipPlaneUpliftVan.SlipCircleTangentLine.BoundaryHeights.Count];
             int tangentLineIndex = 0;
-            foreach (var tanLine in slipPlaneUpliftVan.SlipCircleTangentLine.BoundaryHeights)
+            foreach (var tangentLine in slipPlaneUpliftVan.SlipCircleTangentLine.BoundaryHeights)
             {
-                upliftVanCalculationGrid.TangentLines[tangentLineIndex] = tanLine.Height;
+                upliftVanCalculationGrid.TangentLines[tangentLineIndex] = tangentLine.Height;
                 tangentLineIndex++;
             }
         }
